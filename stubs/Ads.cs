@@ -22,17 +22,60 @@ public class AdsManager
 		Debug.Log("AdsManager: " + what + " " + id);
 	}
 
-	public void LoadAdmobInterstitial() { Asked("LoadAdmobInterstitial", AdmobInterstitialId); }
-	public void LoadAdmobRewardBasedVideo() { Asked("LoadAdmobRewardBasedVideo", AdmobrewardBasedVideoId); }
-	public void ShowAdmobSmallBannerTopLeft() { Asked("ShowAdmobSmallBannerTopLeft", AdmobBannerIdLeft); }
-	public void ShowAdmobSmallBannerTopRight() { Asked("ShowAdmobSmallBannerTopRight", AdmobBannerIdRight); }
-	public void HideAdmobSmallBannerAtTopRight() { Asked("HideAdmobSmallBannerAtTopRight", AdmobBannerIdRight); }
-	public void InitUnityadd(string id) { Asked("InitUnityadd", id); }
-	public void InitHeyzapAds(string id) { Asked("InitHeyzapAds", id); }
-	public void LoadVungleDefault() { Asked("LoadVungleDefault", "default"); }
-	public void LoadFacebookInterstitial() { Asked("LoadFacebookInterstitial", FacebookInterstitialId); }
-	public void ShowGameLoadingAds() { Asked("ShowGameLoadingAds", AdmobInterstitialId); }
-	public void ShowUnityVungleFB_IntersitialAds() { Asked("ShowUnityVungleFB_IntersitialAds", FacebookInterstitialId); }
+	public void LoadAdmobInterstitial()
+	{
+		Asked("LoadAdmobInterstitial", AdmobInterstitialId);
+	}
+
+	public void LoadAdmobRewardBasedVideo()
+	{
+		Asked("LoadAdmobRewardBasedVideo", AdmobrewardBasedVideoId);
+	}
+
+	public void ShowAdmobSmallBannerTopLeft()
+	{
+		Asked("ShowAdmobSmallBannerTopLeft", AdmobBannerIdLeft);
+	}
+
+	public void ShowAdmobSmallBannerTopRight()
+	{
+		Asked("ShowAdmobSmallBannerTopRight", AdmobBannerIdRight);
+	}
+
+	public void HideAdmobSmallBannerAtTopRight()
+	{
+		Asked("HideAdmobSmallBannerAtTopRight", AdmobBannerIdRight);
+	}
+
+	public void InitUnityadd(string id)
+	{
+		Asked("InitUnityadd", id);
+	}
+
+	public void InitHeyzapAds(string id)
+	{
+		Asked("InitHeyzapAds", id);
+	}
+
+	public void LoadVungleDefault()
+	{
+		Asked("LoadVungleDefault", "default");
+	}
+
+	public void LoadFacebookInterstitial()
+	{
+		Asked("LoadFacebookInterstitial", FacebookInterstitialId);
+	}
+
+	public void ShowGameLoadingAds()
+	{
+		Asked("ShowGameLoadingAds", AdmobInterstitialId);
+	}
+
+	public void ShowUnityVungleFB_IntersitialAds()
+	{
+		Asked("ShowUnityVungleFB_IntersitialAds", FacebookInterstitialId);
+	}
 
 	// The ad closes at once, which sets its flag.
 	public void ShowLevelPauseCompleteQuitAds(string type)
