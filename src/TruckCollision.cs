@@ -44,8 +44,10 @@ public class TruckCollision : MonoBehaviour {
     }
     IEnumerator DrumCall()
     {
+        // Taken before the wait, as the next drum hit sets the field again.
+        GameObject drum = Drums;
         yield return new WaitForSeconds(0.5f);
-        Drums.gameObject.SetActive(false);
+        drum.SetActive(false);
         yield return null;
     }
 }

@@ -185,10 +185,16 @@ public class GameTests
 		Assert.Equal("10", Get<Text>("Dollr_Text").text);
 		Assert.False(On("Coin0.1") || On("Coin0.2"));
 		Assert.True(Get<AudioSource>("CoinSound").isPlaying);
-		Do("crash Truck0 Drum; wait 0.4");
+		Do("crash Truck0 Drum; wait 0.2");
+		var second = new GameObject("Drum0.2") { tag = "Drum" };
+		GameObject.Find("Truck0").BroadcastMessage("OnCollisionEnter", new Collision { gameObject = second });
+		Do("wait 0.2");
 		Assert.True(On("Drum0"));
 		Do("wait 0.2");
 		Assert.False(On("Drum0"));
+		Assert.True(On("Drum0.2"));
+		Do("wait 0.2");
+		Assert.False(On("Drum0.2"));
 		Assert.False(On("Fail_Panel"));
 		Do("hit Truck0 Water");
 		Assert.True(On("Fail_Panel"));
