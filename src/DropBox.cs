@@ -26,7 +26,7 @@ public class DropBox : MonoBehaviour {
 		
 		// Physics comes on 0.5 s after the truck's detector flags this box.
 		yield return new WaitForSeconds (0.5f);
-		transform.GetComponent<Rigidbody> ().isKinematic = false;
+		GetComponent<Rigidbody> ().isKinematic = false;
 	
 		yield return null;
 	}

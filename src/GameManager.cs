@@ -27,7 +27,6 @@ public class GameManager : MonoBehaviour {
 	public GameObject Water2;
 	public GameObject Plane1;
 	public Material[] Sky_Boxes;
-	int x;
 	public GameObject[] Camera_Location;
 	public GameObject Camera1;
 	public static int num;
@@ -60,22 +59,19 @@ public class GameManager : MonoBehaviour {
 		levelno = PlayerPrefs.GetInt ("level");
 		Truckno = PlayerPrefs.GetInt ("TruckNo");
 
-		RCC_Camera._instance.playerCar = Trucks[Truckno].gameObject.transform;
+		RCC_Camera._instance.playerCar = Trucks[Truckno].transform;
 		// Levels 0-4, 5-9 and 10-14 use skyboxes 0, 1 and 2.
 		if (levelno == 0 || levelno == 1 || levelno == 2 || levelno == 3 || levelno == 4)
 		{
-			x = 0;
-			Skybox_fun(x);
+			Skybox_fun(0);
 		}
 		if (levelno == 5 || levelno == 6 || levelno == 7 || levelno == 8 || levelno == 9)
 		{
-			x = 1;
-			Skybox_fun(x);
+			Skybox_fun(1);
 		}
 		if (levelno == 10 || levelno == 11 || levelno == 12 || levelno == 13 || levelno == 14)
 		{
-			x = 2;
-			Skybox_fun(x);
+			Skybox_fun(2);
 		}
 
 
@@ -158,7 +154,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 
-		Truck = Trucks [Truckno].gameObject;
+		Truck = Trucks [Truckno];
 
 		for (int i = 0; i < levels.Length; i++)
 		{
@@ -173,7 +169,7 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		// Placed while still inactive, so the truck first appears at the level's start point.
-		Truck.transform.position = new Vector3 (Startingpoint [levelno].transform.position.x, Startingpoint [levelno].transform.position.y, Startingpoint [levelno].transform.position.z);
+		Truck.transform.position = Startingpoint [levelno].transform.position;
 		Truck.transform.rotation = Startingpoint [levelno].transform.rotation;
 		Truck.SetActive (true);
 
@@ -194,7 +190,7 @@ public class GameManager : MonoBehaviour {
 				// turns it on at the finish.
 				Camera1.transform.position =  new Vector3 (Camera_Location [i].transform.position.x, Camera_Location [i].transform.position.y+0.2f, Camera_Location [i].transform.position.z);
 				Camera1.transform.rotation = Camera_Location [i].transform.rotation;
-				Camera1.gameObject.SetActive (false);
+				Camera1.SetActive (false);
 			}
 
 		}
@@ -299,7 +295,7 @@ public class GameManager : MonoBehaviour {
 	public void StartParticles()
 	{
 		// Needs a Particles entry for every level number.
-		Particles[levelno].gameObject.SetActive (true);
+		Particles[levelno].SetActive (true);
 	}
 
 	void  Skybox_fun(int count)

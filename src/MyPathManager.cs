@@ -3,8 +3,8 @@ using UnityEngine;
 public class MyPathManager : MonoBehaviour {
 
 	public static MyPathManager _instance;
-	public UnityEngine.Transform[] CheckPointManage;
-	public UnityEngine.Transform[] CkManagerChilds;
+	public Transform[] CheckPointManage;
+	public Transform[] CkManagerChilds;
 	public int count;
 	public int count1;
 	public int count2;
@@ -19,15 +19,15 @@ public class MyPathManager : MonoBehaviour {
 		 count2 = PlayerPrefs.GetInt("level");
 		// Uses the current level's checkpoint group, which needs at least one child. Only the
 		// first child starts visible.
-		CkManagerChilds = new UnityEngine.Transform[CheckPointManage [count2].childCount];
+		CkManagerChilds = new Transform[CheckPointManage [count2].childCount];
 		for (var i = 0; i < CheckPointManage [count2].childCount; i++) 
 		{
-			CkManagerChilds[i] = CheckPointManage[count2].GetChild(i).transform;
+			CkManagerChilds[i] = CheckPointManage[count2].GetChild(i);
 			CkManagerChilds [i].gameObject.SetActive (false);
 			count1++;
 		}
 		CkManagerChilds[0].gameObject.SetActive(true);
-		this.Target = CkManagerChilds[count].transform;
+		Target = CkManagerChilds[count];
 	
 	}
 
@@ -41,10 +41,6 @@ public class MyPathManager : MonoBehaviour {
 			count++;
 			CkManagerChilds[count].gameObject.SetActive (true);
 			Target = CkManagerChilds[count];
-		}
-		else
-		{
-			Target = Target;
 		}
 		return Target;
 	}

@@ -186,12 +186,12 @@ public class UIManager_GP : MonoBehaviour
         }
         if (index1 == 0)
         {
-            camera[index1].gameObject.SetActive(true);
+            camera[index1].SetActive(true);
             camera[index1 + 2].SetActive(false);
         }
         else
         {
-            camera[index1].gameObject.SetActive(true);
+            camera[index1].SetActive(true);
             camera[index1 - 1].SetActive(false);
         }
     }
