@@ -260,9 +260,9 @@ public class GameManager : MonoBehaviour {
 		if (levelno == 11) 
 		{
 			Truck.GetComponent<Rigidbody> ().isKinematic = true;
-			foreach (var roa in level11Player) 
+			foreach (var rival in level11Player) 
 			{
-				roa.GetComponent<RCC_AICarController> ().enabled = false;
+				rival.GetComponent<RCC_AICarController> ().enabled = false;
 			}
 			// Realtime waits, so Time.timeScale does not slow the 3-2-1-GO sequence; release comes
 			// after 5 s.
@@ -283,9 +283,9 @@ public class GameManager : MonoBehaviour {
 			RaceCountDown.text=(string.Empty);
 			RaceCountDown.gameObject.SetActive(false);
 			Truck.GetComponent<Rigidbody> ().isKinematic = false;
-			foreach (var roa in level11Player) 
+			foreach (var rival in level11Player) 
 			{
-				roa.GetComponent<RCC_AICarController> ().enabled = true;
+				rival.GetComponent<RCC_AICarController> ().enabled = true;
 			}
 			yield return null;
 		}
@@ -298,9 +298,9 @@ public class GameManager : MonoBehaviour {
 		Particles[levelno].SetActive (true);
 	}
 
-	void  Skybox_fun(int count)
+	void  Skybox_fun(int index)
 	{
-		RenderSettings.skybox = Sky_Boxes[count];
+		RenderSettings.skybox = Sky_Boxes[index];
 	}
 
 	public void ChangeCont()

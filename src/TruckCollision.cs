@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class TruckCollision : MonoBehaviour {
 
-    GameObject Drums;
+    GameObject Drum;
     int Count = 0;
     public Text Dollr_Text;
     public AudioSource CoinSound;
@@ -23,7 +23,7 @@ public class TruckCollision : MonoBehaviour {
         if (other.gameObject.CompareTag("Drum"))
         {
             // The drum is kept in a field so the coroutine can hide it half a second after impact.
-            Drums = other.gameObject;
+            Drum = other.gameObject;
             StartCoroutine(DrumCall());
         }
     }
@@ -45,7 +45,7 @@ public class TruckCollision : MonoBehaviour {
     IEnumerator DrumCall()
     {
         // Taken before the wait, as the next drum hit sets the field again.
-        GameObject drum = Drums;
+        GameObject drum = Drum;
         yield return new WaitForSeconds(0.5f);
         drum.SetActive(false);
         yield return null;
