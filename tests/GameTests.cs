@@ -36,7 +36,7 @@ public class GameTests
 
 	static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-	// 1. Splash
+	// Splash
 	[Fact]
 	public void SplashLoadsTheAdsWithTrimmedIdsAndOpensNewMainAtSixSeconds()
 	{
@@ -64,7 +64,7 @@ public class GameTests
 		Assert.DoesNotContain("Load", output.ToString());
 	}
 
-	// 2. Level set-up
+	// Level set-up
 	[Fact]
 	public void LevelSetUpShowsOnlyTheChosenLevelWithItsTruckSkyMusicAndScenery()
 	{
@@ -84,7 +84,7 @@ public class GameTests
 		Assert.False(Get<AudioSource>("St_Sound").isPlaying);
 	}
 
-	// 3. Timed levels
+	// Timed levels
 	[Fact]
 	public void TimedLevelCountsDownAndFailsAtZero()
 	{
@@ -107,7 +107,7 @@ public class GameTests
 		Assert.True(On("Complete_Panel"));
 	}
 
-	// 4. Race start
+	// Race start
 	[Fact]
 	public void RaceHoldsTheTruckAndRivalsThroughTheCountdown()
 	{
@@ -128,7 +128,7 @@ public class GameTests
 		Assert.True(Get<RCC_AICarController>("Rival2").enabled);
 	}
 
-	// 5. Checkpoints
+	// Checkpoints
 	[Fact]
 	public void EachCheckpointHitShowsTheNextUntilTheLast()
 	{
@@ -140,7 +140,7 @@ public class GameTests
 		Assert.True(On("Checkpoint0.3"));
 	}
 
-	// 6. Finish
+	// Finish
 	[Fact]
 	public void FinishCelebratesThenOpensTheCompletePanelWithThePoints()
 	{
@@ -167,7 +167,7 @@ public class GameTests
 		Assert.Equal(after, PlayerPrefs.GetInt(world));
 	}
 
-	// 7. Drop boxes
+	// Drop boxes
 	[Fact]
 	public void DropBoxTurnsDynamicHalfASecondAfterTheTruckMeetsIt()
 	{
@@ -177,7 +177,7 @@ public class GameTests
 		Assert.False(Get<Rigidbody>("DropBox0").isKinematic);
 	}
 
-	// 8. Coins, drums, water
+	// Coins, drums, water
 	[Fact]
 	public void CoinsCountDrumsVanishAndWaterFails()
 	{
@@ -200,7 +200,7 @@ public class GameTests
 		Assert.True(On("Fail_Panel"));
 	}
 
-	// 9. Rivals and the first result
+	// Rivals and the first result
 	[Fact]
 	public void RivalAtTheFinishFailsAndAFinishAfterItCompletesNothing()
 	{
@@ -218,7 +218,7 @@ public class GameTests
 		Assert.True(On("Complete_Panel"));
 	}
 
-	// 10. Pause, Resume, Restart, Next, Home
+	// Pause, Resume, Restart, Next, Home
 	[Fact]
 	public void PanelButtonsPauseResumeAndChangeScene()
 	{
@@ -236,7 +236,7 @@ public class GameTests
 		Assert.Equal("Splash", Scene);
 	}
 
-	// 11. Camera switch
+	// Camera switch
 	[Fact]
 	public void CameraSwitchStepsThroughThreeOneAtATime()
 	{
@@ -248,7 +248,7 @@ public class GameTests
 		}
 	}
 
-	// 12. Sound
+	// Sound
 	[Fact]
 	public void SoundOffAndOnPauseTheListenerAndSwapTheButtons()
 	{
@@ -260,7 +260,7 @@ public class GameTests
 		Assert.Equal(new[] { "Sound_btn" }, new[] { "Sound_btn", "SoundOff_btn" }.Where(On));
 	}
 
-	// 13. Steering control
+	// Steering control
 	[Fact]
 	public void SteeringToggleSwitchesTheWheelAndSavesTheChoice()
 	{
@@ -274,7 +274,7 @@ public class GameTests
 		Assert.Equal(0, PlayerPrefs.GetInt("ChangeControl"));
 	}
 
-	// 14. Rate us
+	// Rate us
 	[Fact]
 	public void RateUsOpensTheStorePage()
 	{
@@ -282,7 +282,7 @@ public class GameTests
 		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.truckgame", output.ToString());
 	}
 
-	// 15. Pre-ad panel
+	// Pre-ad panel
 	[Theory]
 	[InlineData("Pause", "PauseSprite", "ShowLevelPauseCompleteQuitAds Pause")]
 	[InlineData("Comp", "CompleteSprite", "ShowLevelPauseCompleteQuitAds levelcomplete")]
