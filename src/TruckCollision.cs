@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 public class TruckCollision : MonoBehaviour {
 
-    GameObject Drum;
     int Count = 0;
     public Text Dollr_Text;
     public AudioSource CoinSound;
@@ -22,9 +21,8 @@ public class TruckCollision : MonoBehaviour {
     {
         if (other.gameObject.CompareTag("Drum"))
         {
-            // The drum is kept in a field so the coroutine can hide it half a second after impact.
-            Drum = other.gameObject;
-            StartCoroutine(DrumCall());
+            // The coroutine hides the drum it is handed half a second after impact.
+            StartCoroutine(DrumCall(other.gameObject));
         }
     }
     public void OnTriggerEnter(Collider other)
@@ -42,10 +40,8 @@ public class TruckCollision : MonoBehaviour {
             UIManager_GP._instance.FailedFun();
         }
     }
-    IEnumerator DrumCall()
+    IEnumerator DrumCall(GameObject drum)
     {
-        // Taken before the wait, as the next drum hit sets the field again.
-        GameObject drum = Drum;
         yield return new WaitForSeconds(0.5f);
         drum.SetActive(false);
         yield return null;
